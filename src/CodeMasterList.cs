@@ -8,7 +8,7 @@ namespace SpeedAccount
 {
     public class CodeMasterList : List<CodeMaster>
     {
-        private string _filePath = Application.StartupPath + @"\CodeMaster.xml";
+        private string _filePath = Path.Combine(Application.StartupPath, "CodeMaster.xml");
 
         public CodeMasterList()
         {

@@ -1,7 +1,43 @@
+using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace SpeedAccount
 {
+    #region Interfaces
+
+    /// <summary>
+    /// ウェブブラウザーの訪問ページ（履歴の1項目）です。
+    /// </summary>
+    public interface ITravelLogEntry
+    {
+        int GetTitle(out IntPtr ppszTitle);
+
+        int GetURL(out IntPtr ppszURL);
+    }
+
+    #endregion
+
+    #region Event arguments
+
+    /// <summary>
+    /// 新しいウィンドウを開く要求の引数です。
+    /// </summary>
+    public class WebBrowserNewWindow2EventArgs : CancelEventArgs
+    {
+        public WebBrowserNewWindow2EventArgs(string url)
+        {
+            Url = url;
+        }
+
+        /// <summary>
+        /// 新しいウィンドウで開くページのURL
+        /// </summary>
+        public string Url { get; private set; }
+    }
+
+    #endregion
+
     #region Enumerations
 
     //

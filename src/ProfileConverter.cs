@@ -28,7 +28,7 @@ namespace SpeedAccount
 
             using (Microsoft.VisualBasic.FileIO.TextFieldParser tfp =
                 new Microsoft.VisualBasic.FileIO.TextFieldParser(
-                Application.StartupPath + @"\ConvMaster.lst",
+                System.IO.Path.Combine(Application.StartupPath, "ConvMaster.lst"),
                 System.Text.Encoding.GetEncoding("Shift-JIS")))
             {
                 tfp.TextFieldType =
