@@ -1,9 +1,11 @@
 // ブラウザーエンジンのスタンドインです（描画もスクリプトもしない、本物のエンジンではありません）。
 // Mono の WebBrowser は MONO_BROWSER_ENGINE=webkit のとき、このアセンブリ（mono-webkit）の Mono.WebKit.WebBrowser を使います。
 // ページはネットワークではなく、このアセンブリの隣の sites フォルダー（sites/ホスト/パス）から読み、
-// HtmlAgilityPack で解析した DOM を Mono.WebBrowser.DOM として見せ、画面にはページのマークアップを表示します。
+// HtmlAgilityPack で解析した DOM を Mono.WebBrowser.DOM として見せ、画面にはページのマークアップを1タグ1行で表示します
+// （Mono の TextBox は数KBのテキストで1回に数秒かかるため、読み取り専用の ListBox に表示する）。
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Mono.WebBrowser;
 using Mono.WebBrowser.DOM;
@@ -17,8 +19,9 @@ namespace Mono.WebKit
     public class WebBrowser : IWebBrowser, INavigation
     {
         private Control _host;
-        private TextBox _view;
+        private ListBox _view;
         private Page _page;
+        private bool _showPending;
 
         /// <summary>
         /// ページを読み込むフォルダー（アセンブリの隣の sites）
@@ -31,7 +34,7 @@ namespace Mono.WebKit
         public bool Load(IntPtr handle, int width, int height)
         {
             _host = Control.FromHandle(handle);
-            _view = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill };
+            _view = new ListBox { SelectionMode = SelectionMode.None, HorizontalScrollbar = true, IntegralHeight = false, Dock = DockStyle.Fill };
             _host.Controls.Add(_view);
             return true;
         }
@@ -119,11 +122,23 @@ namespace Mono.WebKit
         }
 
         /// <summary>
-        /// 表示中のページのマークアップを画面に表示します。
+        /// 表示中のページのマークアップを、続けて変わる間はまとめて、メッセージループで画面に表示します。
         /// </summary>
         internal void ShowPage()
         {
-            _view.Text = _page.Html.DocumentNode.OuterHtml.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
+            if (_showPending)
+            {
+                return;
+            }
+            _showPending = true;
+            _host.BeginInvoke((Action)(() =>
+            {
+                _showPending = false;
+                _view.BeginUpdate();
+                _view.Items.Clear();
+                _view.Items.AddRange(Regex.Split(_page.Html.DocumentNode.OuterHtml, @"\r?\n|(?=<[a-zA-Z!])"));
+                _view.EndUpdate();
+            }));
         }
 
         /// <summary>
