@@ -5,6 +5,7 @@
 // （Mono の TextBox は数KBのテキストで1回に数秒かかるため、読み取り専用の ListBox に表示する）。
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Mono.WebBrowser;
@@ -136,7 +137,7 @@ namespace Mono.WebKit
                 _showPending = false;
                 _view.BeginUpdate();
                 _view.Items.Clear();
-                _view.Items.AddRange(Regex.Split(_page.Html.DocumentNode.OuterHtml, @"\r?\n|(?=<[a-zA-Z!])"));
+                _view.Items.AddRange(Regex.Split(_page.Html.DocumentNode.OuterHtml, @"\r?\n|(?=<[a-zA-Z!])").Where(line => line.Trim() != "").ToArray());
                 _view.EndUpdate();
             }));
         }
