@@ -30,16 +30,16 @@ namespace SpeedAccount
             () => new RakutenNavigator(),
         };
 
-        internal readonly ExtendedWebBrowser Browser = new ExtendedWebBrowser { Dock = DockStyle.Fill };
-        internal readonly ComboBox BrokerCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 160 };
-        internal readonly ComboBox ProfileCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 160 };
-        internal readonly Button NewButton = new Button { Text = "新規", AutoSize = true };
-        internal readonly TextBox AddressText = new TextBox { Text = PortalUrl, Width = 360 };
-        internal readonly Button GoButton = new Button { Text = "移動", AutoSize = true };
-        internal readonly Button UpdateButton = new Button { Text = "更新の確認", AutoSize = true };
-        internal readonly Label CommentLabel = new Label { Dock = DockStyle.Top, Height = 48, BorderStyle = BorderStyle.FixedSingle };
-        internal readonly PropertyGrid ProfileGrid = new PropertyGrid { Dock = DockStyle.Right, Width = 300 };
-        internal readonly ProfileList Profiles = new ProfileList();
+        internal ExtendedWebBrowser Browser { get; } = new ExtendedWebBrowser { Dock = DockStyle.Fill };
+        internal ComboBox BrokerCombo { get; } = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 160 };
+        internal ComboBox ProfileCombo { get; } = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 160 };
+        internal Button NewButton { get; } = new Button { Text = "新規", AutoSize = true };
+        internal TextBox AddressText { get; } = new TextBox { Text = PortalUrl, Width = 360 };
+        internal Button GoButton { get; } = new Button { Text = "移動", AutoSize = true };
+        internal Button UpdateButton { get; } = new Button { Text = "更新の確認", AutoSize = true };
+        internal Label CommentLabel { get; } = new Label { Dock = DockStyle.Top, Height = 48, BorderStyle = BorderStyle.FixedSingle };
+        internal PropertyGrid ProfileGrid { get; } = new PropertyGrid { Dock = DockStyle.Right, Width = 300 };
+        internal ProfileList Profiles { get; } = new ProfileList();
         internal Navigator Navigator { get; private set; }
 
         public MainForm()

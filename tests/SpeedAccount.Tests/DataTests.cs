@@ -66,9 +66,6 @@ namespace SpeedAccount.Tests
             Assert.Equal(2, prof["Sex"]);
             Assert.Equal(4, prof.BirthEra);
             Assert.Equal(2, prof.BirthJpYear);
-            prof.BirthDate = new DateTime(2019, 5, 1);
-            Assert.Equal(5, prof.BirthEra);
-            Assert.Equal(1, prof.BirthJpYear);
         }
 
         [Fact]

@@ -29,8 +29,7 @@ namespace SpeedAccount.Tests
             Ui.Go(form, Register + "start.do?reg=fx");
             Assert.StartsWith("取引条項と入力内容を確認してください。", form.CommentLabel.Text);
 
-            Ui.Click(form.Browser, "確認");
-            Ui.WaitForPage(form.Browser, Register + "accountOpenPersonal.do?firstMethod=addConfirm");
+            Ui.Next(form.Browser, "確認", Register + "accountOpenPersonal.do?firstMethod=addConfirm");
             Assert.Equal("1", Ui.Checked(form.Browser, "experienceConfirm1fx"));
             Assert.Equal("1", Ui.Checked(form.Browser, "experienceConfirm3fx"));
             Assert.Equal("問題がなければ「確認画面へ」をクリックしてください。", form.CommentLabel.Text);

@@ -27,8 +27,7 @@ namespace SpeedAccount.Tests
             Ui.Go(form, Form);
             Assert.StartsWith("取引条項と入力内容を確認してください。", form.CommentLabel.Text);
 
-            Ui.Click(form.Browser, "確認画面へ");
-            Ui.WaitForPage(form.Browser, Form + "register/accountOpenPersonal.do?firstMethod=addConfirm");
+            Ui.Next(form.Browser, "確認画面へ", Form + "register/accountOpenPersonal.do?firstMethod=addConfirm");
             Assert.Equal("1", Ui.Checked(form.Browser, "check3"));
             Assert.Equal("1", Ui.Checked(form.Browser, "check5"));
             Assert.StartsWith("「店頭外国為替証拠金取引のリスクに関するご確認」", form.CommentLabel.Text);

@@ -25,12 +25,10 @@ namespace SpeedAccount.Tests
             Assert.Equal("千代田１－１", Ui.Value(form.Browser, "search_sub_address_kj1"));
             Assert.Equal("メゾン　１０１", Ui.Value(form.Browser, "search_sub_address_kn2"));
 
-            Ui.Click(form.Browser, "次へ");
-            Ui.WaitForPage(form.Browser, Account + "OccupationEntry.do");
+            Ui.Next(form.Browser, "次へ", Account + "OccupationEntry.do");
             Assert.Equal("1", Ui.Checked(form.Browser, "office_job_kbn"));
 
-            Ui.Click(form.Browser, "次へ");
-            Ui.WaitForPage(form.Browser, Account + "OfficeEntry.do");
+            Ui.Next(form.Browser, "次へ", Account + "OfficeEntry.do");
             Assert.Equal("例示商事", Ui.Value(form.Browser, "company_nm"));
             Assert.Equal("530", Ui.Value(form.Browser, "office_postcode1"));
 

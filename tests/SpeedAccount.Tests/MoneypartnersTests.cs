@@ -20,16 +20,16 @@ namespace SpeedAccount.Tests
             Assert.Equal("true", Ui.Checked(form.Browser, "inputConfirm.agree"));
             Assert.Equal("内容を確認して「口座開設申込みページへ」をクリックしてください。", form.CommentLabel.Text);
 
-            Next(form, "口座開設申込みページへ", "Input.do;jsessionid=STANDIN");
+            Ui.Next(form.Browser, "口座開設申込みページへ", Fx + "Input.do;jsessionid=STANDIN");
             Assert.Equal("YES", Ui.Checked(form.Browser, "inputConfirmStipulation.agreement"));
             Assert.Equal("true", Ui.Checked(form.Browser, "inputConfirmStipulation.agree"));
             Assert.Equal("取引内容、及び約款について内容を確認し、「次へ」をクリックしてください。", form.CommentLabel.Text);
 
-            Next(form, "次へ", "Input.do?page=risk");
+            Ui.Next(form.Browser, "次へ", Fx + "Input.do?page=risk");
             Assert.Equal("true", Ui.Checked(form.Browser, "inputConfirmDealing.agree8"));
             Assert.Equal("内容を確認して「口座開設申込みフォームへ」をクリックしてください。", form.CommentLabel.Text);
 
-            Next(form, "口座開設申込みフォームへ", "Input.do?page=base");
+            Ui.Next(form.Browser, "口座開設申込みフォームへ", Fx + "Input.do?page=base");
             Assert.Equal("山田", Ui.Value(form.Browser, "inputCustomerInfo1.familyName"));
             Assert.Equal("MALE", Ui.Checked(form.Browser, "inputCustomerInfo1.sex"));
             Assert.Equal("EXPERIENCED", Ui.Checked(form.Browser, "inputCustomerInfo1.expStocks"));
@@ -38,7 +38,7 @@ namespace SpeedAccount.Tests
             Assert.Equal("3M_5M", Ui.Selected(form.Browser, "inputCustomerInfo1.income"));
             Assert.Equal("内容を確認して「次の入力へ」をクリックしてください。", form.CommentLabel.Text);
 
-            Next(form, "次の入力へ", "Financial.do?method=search");
+            Ui.Next(form.Browser, "次の入力へ", Fx + "Financial.do?method=search");
             Assert.Contains("name=\"inputCustomerInfo2.zip1\" value=\"100\"", completed[Fx + "Input.do?page=base2"]);
             Assert.Contains("name=\"inputCustomerInfo2.bankAccountNumber\" value=\"1234567\"", completed[Fx + "Input.do?page=base2"]);
             Assert.Contains("name=\"searchName\" value=\"みずほ\"", completed[Fx + "Financial.do"]);
@@ -46,15 +46,9 @@ namespace SpeedAccount.Tests
 
             form.Browser.Document.Links[0].InvokeMember("click");
             Ui.WaitForPage(form.Browser, Fx + "Input.do?page=base2");
-            Next(form, "確認", "Input.do?page=confirm");
+            Ui.Next(form.Browser, "確認", Fx + "Input.do?page=confirm");
             Assert.Equal("内容を確認して「申し込む」をクリックしてください。", form.CommentLabel.Text);
             form.Close();
-        }
-
-        private static void Next(MainForm form, string button, string page)
-        {
-            Ui.Click(form.Browser, button);
-            Ui.WaitForPage(form.Browser, Fx + page);
         }
     }
 }

@@ -153,11 +153,12 @@ namespace SpeedAccount.Tests
         }
 
         /// <summary>
-        /// 利用者がボタンをクリックするのと同じく、value が text の input か button をクリックします。
+        /// 利用者と同じく value が button の input か button をクリックし、次のページ（url）を読み終えるまで待ちます。
         /// </summary>
-        public static void Click(WebBrowser web, string text)
+        public static void Next(WebBrowser web, string button, string url)
         {
-            web.Document.All.Cast<HtmlElement>().First(element => element.GetAttribute("value") == text).InvokeMember("click");
+            web.Document.All.Cast<HtmlElement>().First(element => element.GetAttribute("value") == button).InvokeMember("click");
+            WaitForPage(web, url);
         }
     }
 }
