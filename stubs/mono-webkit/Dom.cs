@@ -129,7 +129,7 @@ namespace Mono.WebKit
                 case "get_Forms":
                     return Elements(root.Descendants("form"));
                 case "get_Links":
-                    return Elements(root.Descendants().Where(n => (n.Name == "a" || n.Name == "area") && n.Attributes["href"] != null));
+                    return Elements(root.Descendants().Where(IsLink));
                 case "get_Images":
                     return Elements(root.Descendants("img"));
                 case "GetElementById":
@@ -160,7 +160,7 @@ namespace Mono.WebKit
                 case "GetElementsByTagName":
                     return Elements(_node.Descendants(name.ToLowerInvariant()));
                 case "get_Parent":
-                    return _node.ParentNode == null ? null : Element(_node.ParentNode);
+                    return Element(_node.ParentNode);
                 case "get_Owner":
                     return new Dom(_page, root, _node).GetTransparentProxy();
                 case "get_OuterHTML":
@@ -180,6 +180,14 @@ namespace Mono.WebKit
                     return other != null && other._node == _node;
             }
             return null;
+        }
+
+        /// <summary>
+        /// href のある a、area（リンク）
+        /// </summary>
+        private static bool IsLink(HtmlNode node)
+        {
+            return (node.Name == "a" || node.Name == "area") && node.Attributes["href"] != null;
         }
 
         private object Element(HtmlNode node)
@@ -203,7 +211,7 @@ namespace Mono.WebKit
                 return;
             }
             string type = node.GetAttributeValue("type", node.Name == "button" ? "submit" : "").ToLowerInvariant();
-            HtmlNode link = node.AncestorsAndSelf().FirstOrDefault(n => (n.Name == "a" || n.Name == "area") && n.Attributes["href"] != null);
+            HtmlNode link = node.AncestorsAndSelf().FirstOrDefault(IsLink);
             HtmlNode form = node.AncestorsAndSelf("form").FirstOrDefault();
             if (link != null)
             {
