@@ -65,6 +65,8 @@ namespace SpeedAccount
             Browser.DocumentCompleted += Browser_DocumentCompleted;
             Browser.NewWindow2 += Browser_NewWindow2;
 
+            // 暗号化されたプロフィール（Profile.xml.enc）のパスワードは、コードではなく環境変数で渡す
+            Profiles.Pass = Environment.GetEnvironmentVariable("SPEEDACCOUNT_PROFILE_PASSWORD");
             try
             {
                 Profiles.DeserializeData();

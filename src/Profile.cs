@@ -435,7 +435,7 @@ namespace SpeedAccount
                 fs.Close();
             }
 
-            Authentication.DecryptFile(Constants.ProfileFilePath + ".enc", "test");
+            Authentication.DecryptFile(Constants.ProfileFilePath + ".enc", this.Pass);
 
         }
 

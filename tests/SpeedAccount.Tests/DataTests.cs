@@ -91,13 +91,15 @@ namespace SpeedAccount.Tests
         }
 
         [Fact]
-        public void DecryptFileWritesThePlainTextBesideAndIgnoresAMissingFile()
+        public void DeserializeDataDecryptsWithTheListsPasswordAndIgnoresAMissingFile()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(folder);
-            string encrypted = Path.Combine(folder, "Profile.xml.enc");
+            string encrypted = Constants.ProfileFilePath + ".enc";
+            File.Delete(Constants.ProfileFilePath);
+            new ProfileList().DeserializeData();
+            Assert.False(File.Exists(Constants.ProfileFilePath));
+
             byte[] salt = Encoding.ASCII.GetBytes("0123456789abcdef");
-            using (Rfc2898DeriveBytes key = new Rfc2898DeriveBytes("test", salt, 1000))
+            using (Rfc2898DeriveBytes key = new Rfc2898DeriveBytes("利用者の合言葉", salt, 1000))
             using (Aes aes = Aes.Create())
             {
                 aes.Key = key.GetBytes(32);
@@ -106,13 +108,17 @@ namespace SpeedAccount.Tests
                 byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
                 File.WriteAllBytes(encrypted, Combine(salt, cipher));
             }
+            try
+            {
+                new ProfileList { Pass = "利用者の合言葉" }.DeserializeData();
 
-            Authentication.DecryptFile(encrypted, "test");
-            Authentication.DecryptFile(Path.Combine(folder, "None.xml.enc"), "test");
-
-            Assert.Equal("<ArrayOfProfile />", File.ReadAllText(Path.Combine(folder, "Profile.xml")));
-            Assert.False(File.Exists(Path.Combine(folder, "None.xml")));
-            Directory.Delete(folder, true);
+                Assert.Equal("<ArrayOfProfile />", File.ReadAllText(Constants.ProfileFilePath));
+            }
+            finally
+            {
+                File.Delete(encrypted);
+                File.Delete(Constants.ProfileFilePath);
+            }
         }
 
         [Fact]
