@@ -515,11 +515,11 @@ namespace SpeedAccount
                 {
                     return true;
                 }
-                else if (currentVer.Revision > int.Parse(versions[2]))
+                else if (currentVer.Build > int.Parse(versions[2]))
                 {
                     return false;
                 }
-                else if (currentVer.Revision < int.Parse(versions[2]))
+                else if (currentVer.Build < int.Parse(versions[2]))
                 {
                     return true;
                 }
