@@ -324,7 +324,7 @@ namespace SpeedAccount
 				switch (elm.Name)
 				{
 					case "accountBean.jobDscrCd":
-						SelectOption(elm, masterList.GetOuterCode("和暦", prof.BirthEra, this.GetType()));
+						SelectOption(elm, prof.OfficeCode);
 						break;
 
 					case "accountBean.birthMonth":

@@ -26,6 +26,7 @@ namespace SpeedAccount.Tests
 
             Ui.Next(form.Browser, "申込", Create + "personalFormInput2.do");
             Assert.Equal("例示商事", Ui.Value(form.Browser, "accountBean.office"));
+            Assert.Equal("12", Ui.Selected(form.Browser, "accountBean.jobDscrCd"));
             Assert.Equal("2", Ui.Checked(form.Browser, "accountBean.contactPriority2"));
 
             Ui.Next(form.Browser, "次へ", Create + "officeFormInput.do");
