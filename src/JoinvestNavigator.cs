@@ -191,7 +191,7 @@ namespace SpeedAccount
                         item.SetAttribute("value", prof.Email);
                         break;
                     case "mail_send_agree_kbn":
-                        ClickRadio(item, masterList.GetOuterCode("職業", prof.MailReceive, GetType()));
+                        ClickRadio(item, masterList.GetOuterCode("メール受信", prof.MailReceive, GetType()));
                         break;
                 }
             }
@@ -301,11 +301,9 @@ namespace SpeedAccount
                     case "office_postcode2":
                         item.SetAttribute("value", prof.OfficeZipCode2);
                         break;
-                    default:
-                        ClickImageLink("住所を検索する");
-                        break;
                 }
             }
+            ClickImageLink("住所を検索する");
         }
 
         public override string GetNavigateComment(ExtendedWebBrowser web)

@@ -10,6 +10,7 @@ namespace SpeedAccount.Tests
         public void JoinvestFillsPersonInfoThenAddressOccupationOfficeAndOfficeAddress()
         {
             MainForm form = Ui.OpenMainForm("ジョインベスト証券");
+            form.Profiles.GetSelectedProfile().MailReceive = 2;
             Ui.Go(form, "https://www.joinvest.jp/landing/splp", Account + "PersonInfoEntry.do");
 
             Assert.Equal("山田", Ui.Value(form.Browser, "customer_nm_kj_sei"));
@@ -18,6 +19,7 @@ namespace SpeedAccount.Tests
             Assert.Equal("60", Ui.Value(form.Browser, "birthday_year"));
             Assert.Equal("1", Ui.Checked(form.Browser, "sex_kbn"));
             Assert.Equal("1", Ui.Checked(form.Browser, "agreement"));
+            Assert.Equal("0", Ui.Checked(form.Browser, "mail_send_agree_kbn"));
             ExtendedWebBrowser popup = Popup(form, 0);
 
             popup.Document.Links[0].InvokeMember("click");
@@ -36,6 +38,7 @@ namespace SpeedAccount.Tests
             Ui.WaitForPage(form.Browser, Account + "ExAddressEntry.do");
             Assert.Equal("梅田１－１", Ui.Value(form.Browser, "search_sub_address_kj1"));
             Assert.Equal("オフィスビル　５Ｆ", Ui.Value(form.Browser, "search_sub_address_kj2"));
+            Assert.Equal(2, form.OwnedForms.Length); // 住所検索は勤務先のページで一度だけ
             form.Close();
         }
 

@@ -15,7 +15,7 @@
 <input type="radio" name="sex_kbn" value="1">男性 <input type="radio" name="sex_kbn" value="2">女性 
 <input type="radio" name="nationality_cd" value="1">日本 <input type="radio" name="nationality_cd" value="2">その他 
 <input type="text" name="mail_address1">
-<input type="radio" name="mail_send_agree_kbn" value="1">受け取る <input type="radio" name="mail_send_agree_kbn" value="2">受け取らない 
+<input type="radio" name="mail_send_agree_kbn" value="1">受け取る <input type="radio" name="mail_send_agree_kbn" value="0">受け取らない 
 <input type="submit" value="次へ">
 </form>
 </body></html>
