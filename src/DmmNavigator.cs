@@ -352,19 +352,19 @@ namespace SpeedAccount
                         element.RaiseEvent("onChange");
                         break;
                     case "fxExperienceFlag":
-                        SelectOption(element, GetExerienceFlag(prof.FX));
+                        SelectOption(element, GetExperienceFlag(prof.FX));
                         break;
                     case "stockExperienceFlag":
-                        SelectOption(element, GetExerienceFlag(prof.Stock));
+                        SelectOption(element, GetExperienceFlag(prof.Stock));
                         break;
                     case "stockMarginExperienceFlag":
-                        SelectOption(element, GetExerienceFlag(prof.Margin));
+                        SelectOption(element, GetExperienceFlag(prof.Margin));
                         break;
                     case "stockIdxOptionExpFlag":
-                        SelectOption(element, GetExerienceFlag(prof.Option));
+                        SelectOption(element, GetExperienceFlag(prof.Option));
                         break;
                     case "productOptionExpFlag":
-                        SelectOption(element, GetExerienceFlag(prof.Future));
+                        SelectOption(element, GetExperienceFlag(prof.Future));
                         break;
                     case "otherExperienceYear":
                         break;
@@ -399,7 +399,7 @@ namespace SpeedAccount
         /// <param name="years"></param>
         /// <returns></returns>
 
-        private string GetExerienceFlag(int years)
+        private string GetExperienceFlag(int years)
         {
             if (years > 0 && years <= 10)
             {

@@ -402,19 +402,19 @@ namespace SpeedAccount
                     //　取引経験
                     //--------------
                     case "mjhfExperienceFlag":  // FX取引
-                        this.SelectOption(ele, this.GetExerienceFlag(prof.FX));
+                        this.SelectOption(ele, this.GetExperienceFlag(prof.FX));
                         break;
                     case "stockExperienceFlag": // 株式
-                        this.SelectOption(ele, this.GetExerienceFlag(prof.Stock));
+                        this.SelectOption(ele, this.GetExperienceFlag(prof.Stock));
                         break;
                     case "stockMarginExperienceFlag":   // 信用取引
-                        this.SelectOption(ele, this.GetExerienceFlag(prof.Margin));
+                        this.SelectOption(ele, this.GetExperienceFlag(prof.Margin));
                         break;
                     case "stockIdxOptionExpFlag":   // 指数オプション
-                        this.SelectOption(ele, this.GetExerienceFlag(prof.Option));
+                        this.SelectOption(ele, this.GetExperienceFlag(prof.Option));
                         break;
                     case "productOptionExpFlag":    // 商品先物・オプション取引
-                        this.SelectOption(ele, this.GetExerienceFlag(prof.Future));
+                        this.SelectOption(ele, this.GetExperienceFlag(prof.Future));
                         break;
                     case "otherExperienceYear":
                         break;
@@ -455,7 +455,7 @@ namespace SpeedAccount
             }
         }
 
-        private string GetExerienceFlag(int years)
+        private string GetExperienceFlag(int years)
         {
             if (years > 0 && years <= 10)
             {

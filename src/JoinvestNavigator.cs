@@ -85,7 +85,7 @@ namespace SpeedAccount
             {
                 if (!IsAlreadyInput((int)InputPage.Office))
                 {
-                    InputValueOffiece(web, prof);
+                    InputValueOffice(web, prof);
                     _inputHistory.Add((int)InputPage.Office);
                     return;
                 }
@@ -270,7 +270,7 @@ namespace SpeedAccount
             }
         }
 
-        public void InputValueOffiece(ExtendedWebBrowser web, Profile prof)
+        public void InputValueOffice(ExtendedWebBrowser web, Profile prof)
         {
             var inputs = web.Document.GetElementsByTagName("input");
             foreach (HtmlElement item in inputs)

@@ -60,7 +60,7 @@ namespace SpeedAccount
         enum InputPage
         {
             None = 0,
-            Conract,
+            Contract,
             Stipulation,
             Risk,
             Base,
@@ -82,7 +82,7 @@ namespace SpeedAccount
 
             if (url.Contains("https://account-sec.moneypartners.co.jp/open/fx/Input.do?method=init&ad="))
             {
-                ipage = InputPage.Conract;
+                ipage = InputPage.Contract;
             }
             else if (url.Contains("https://account-sec.moneypartners.co.jp/open/fx/Input.do;jsessionid="))
             {
@@ -135,7 +135,7 @@ namespace SpeedAccount
 
             switch ((InputPage)this.CurrentPage)
             {
-                case InputPage.Conract:
+                case InputPage.Contract:
                     InputValueContract(web, prof);
                     break;
                 case InputPage.Stipulation:
@@ -176,7 +176,7 @@ namespace SpeedAccount
 
             switch (ipage)
             {
-                case InputPage.Conract:
+                case InputPage.Contract:
                     comment = "内容を確認して「口座開設申込みページへ」をクリックしてください。";
                     break;
                 case InputPage.Stipulation:
