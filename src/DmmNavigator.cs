@@ -73,20 +73,20 @@ namespace SpeedAccount
             switch (_currentPage)
             {
                 case InputPage.Base:
-                    if (IsAlreadyInput(1) == true)
+                    if (IsAlreadyInput((int)InputPage.Base) == true)
                     {
                         break;
                     }
                     InputValueBase(web, prof);
-                    _inputHistory.Add(1);
+                    _inputHistory.Add((int)InputPage.Base);
                     break;
                 case InputPage.RiskConfirm:
-                    if (IsAlreadyInput(4) == true)
+                    if (IsAlreadyInput((int)InputPage.RiskConfirm) == true)
                     {
                         break;
                     }
                     InputValueRiskConfirm(web, prof);
-                    _inputHistory.Add(4);
+                    _inputHistory.Add((int)InputPage.RiskConfirm);
                     break;
             }
         }
@@ -104,16 +104,16 @@ namespace SpeedAccount
             switch (_currentPage)
             {
                 case InputPage.Bank:
-                    if (IsAlreadyInput(2) == false)
+                    if (IsAlreadyInput((int)InputPage.Bank) == false)
                     {
-                        _inputHistory.Add(2);
+                        _inputHistory.Add((int)InputPage.Bank);
                     }
                     _currentPage = InputPage.Base;
                     break;
                 case InputPage.Branch:
-                    if (IsAlreadyInput(3) == false)
+                    if (IsAlreadyInput((int)InputPage.Branch) == false)
                     {
-                        _inputHistory.Add(3);
+                        _inputHistory.Add((int)InputPage.Branch);
                     }
                     _currentPage = InputPage.Base;
                     break;
@@ -181,7 +181,7 @@ namespace SpeedAccount
             switch (_currentPage)
             {
                 case InputPage.Base:
-                    if (IsAlreadyInput(3) == false)
+                    if (IsAlreadyInput((int)InputPage.Branch) == false)
                     {
                         comment = "金融機関情報の「支店検索」ボタンをクリックしてください。";
                     }
@@ -283,14 +283,14 @@ namespace SpeedAccount
                         ClickRadio(element, "-1");
                         break;
                     case "btn_searchFinancialInstitutionCode":
-                        if (IsAlreadyInput(2) == true)
+                        if (IsAlreadyInput((int)InputPage.Bank) == true)
                         {
                             break;
                         }
                         element.InvokeMember("onclick");
                         break;
                     case "btn_searchBranchCode":
-                        if (IsAlreadyInput(2) == false || IsAlreadyInput(3) == true)
+                        if (IsAlreadyInput((int)InputPage.Bank) == false || IsAlreadyInput((int)InputPage.Branch) == true)
                         {
                             break;
                         }

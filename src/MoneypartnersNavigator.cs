@@ -148,17 +148,17 @@ namespace SpeedAccount
                     InputValueBase(web, prof);
                     break;
                 case InputPage.Base2:
-                    if (!this.IsAlreadyInput(5))
+                    if (!this.IsAlreadyInput((int)InputPage.Base2))
                     {
                         InputValueBase2(web, prof);
-                        this._inputHistory.Add(5);
+                        this._inputHistory.Add((int)InputPage.Base2);
                     }
                     break;
                 case InputPage.Bank:
-                    if (!this.IsAlreadyInput(6))
+                    if (!this.IsAlreadyInput((int)InputPage.Bank))
                     {
                         InputValueBank(web, prof);
-                        this._inputHistory.Add(6);
+                        this._inputHistory.Add((int)InputPage.Bank);
                     }
                     break;
             }
