@@ -66,8 +66,6 @@ namespace SpeedAccount
 
         public override void InputValue(ExtendedWebBrowser web, Profile prof)
         {
-            var url = web.Url.ToString();
-
             _currentPage = GetCurrentPage(web);
 
             switch (_currentPage)
@@ -98,8 +96,6 @@ namespace SpeedAccount
 
         public override void SetInputHistory(ExtendedWebBrowser web)
         {
-            var url = web.Url.ToString();
-
             _currentPage = GetCurrentPage(web);
             switch (_currentPage)
             {
@@ -134,7 +130,7 @@ namespace SpeedAccount
         {
             var url = web.Url.ToString();
 
-            System.Console.WriteLine(url.ToString());
+            System.Console.WriteLine(url);
 
             var p = InputPage.None;
 

@@ -74,7 +74,6 @@ namespace SpeedAccount
 
         public override void InputValue(ExtendedWebBrowser web, Profile prof)
         {
-            string curUrl = web.Url.ToString();
             // スタックしたページを順次埋める
             this._currentPage = this.GetCurrentPage(web);
             switch (_currentPage)
@@ -98,7 +97,6 @@ namespace SpeedAccount
 
         public override void SetInputHistory(ExtendedWebBrowser web)
         {
-            string curUrl = web.Url.ToString();
             this._currentPage = this.GetCurrentPage(web);
 
             // 金融機関検索画面　⇒　入力画面　戻覧操作チェック
@@ -125,7 +123,7 @@ namespace SpeedAccount
         private InputPage GetCurrentPage(ExtendedWebBrowser web)
         {
             string curUrl = web.Url.ToString();
-            Console.WriteLine(curUrl.ToString());
+            Console.WriteLine(curUrl);
 
             InputPage page = InputPage.None;
             // 基本情報ページ
@@ -496,9 +494,7 @@ namespace SpeedAccount
 
             string[] versions = newVersion.Split('.');
             {
-                System.Reflection.Assembly myAssembly =
-                System.Reflection.Assembly.GetExecutingAssembly();
-                Version currentVer = myAssembly.GetName().Version;
+                Version currentVer = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                 if (currentVer.Major > int.Parse(versions[0]))
                 {
                     return false;

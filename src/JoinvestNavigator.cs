@@ -201,27 +201,21 @@ namespace SpeedAccount
         public void InputValueAddress(ExtendedWebBrowser web, Profile prof)
         {
             var inputs = web.Document.GetElementsByTagName("input");
-            string inputVal;
             foreach (HtmlElement item in inputs)
             {
-                inputVal = "";
                 switch (item.Name)
                 {
                     case "search_sub_address_kj1":
-                        inputVal = Strings.StrConv(prof.Address, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.Address, VbStrConv.Wide));
                         break;
                     case "search_sub_address_kj2":
-                        inputVal = Strings.StrConv(prof.AddressBuilding, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.AddressBuilding, VbStrConv.Wide));
                         break;
                     case "search_sub_address_kn1":
-                        inputVal = Strings.StrConv(prof.AddressKana, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.AddressKana, VbStrConv.Wide));
                         break;
                     case "search_sub_address_kn2":
-                        inputVal = Strings.StrConv(prof.AddressBuildingKana, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.AddressBuildingKana, VbStrConv.Wide));
                         break;
                 }
             }
@@ -230,27 +224,21 @@ namespace SpeedAccount
         public void InputValueOfficeAddress(ExtendedWebBrowser web, Profile prof)
         {
             var inputs = web.Document.GetElementsByTagName("input");
-            string inputVal;
             foreach (HtmlElement item in inputs)
             {
-                inputVal = "";
                 switch (item.Name)
                 {
                     case "search_sub_address_kj1":
-                        inputVal = Strings.StrConv(prof.OfficeAddress, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.OfficeAddress, VbStrConv.Wide));
                         break;
                     case "search_sub_address_kj2":
-                        inputVal = Strings.StrConv(prof.OfficeBuilding, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.OfficeBuilding, VbStrConv.Wide));
                         break;
                     case "search_sub_address_kn1":
-                        inputVal = Strings.StrConv(prof.OfficeAddressKana, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.OfficeAddressKana, VbStrConv.Wide));
                         break;
                     case "search_sub_address_kn2":
-                        inputVal = Strings.StrConv(prof.OfficeBuildingKana, VbStrConv.Wide);
-                        item.SetAttribute("value", inputVal);
+                        item.SetAttribute("value", Strings.StrConv(prof.OfficeBuildingKana, VbStrConv.Wide));
                         break;
                 }
             }

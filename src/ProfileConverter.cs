@@ -58,10 +58,8 @@ namespace SpeedAccount
 
             for (int i = 0; i < rows.Length; i++)
             {
-                int ProfId;
-                string PropName = string.Empty;
-                PropName = rows[i]["PropertyName"].ToString();
-                ProfId = Convert.ToInt32(prof[PropName].ToString());
+                string PropName = rows[i]["PropertyName"].ToString();
+                int ProfId = Convert.ToInt32(prof[PropName].ToString());
                 if (ProfId == Convert.ToInt32(rows[i]["oldId"].ToString()))
                 {
                     prof[PropName] = rows[i]["NewId"];

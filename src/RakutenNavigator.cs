@@ -140,8 +140,6 @@ namespace SpeedAccount
 				return comment;
 			}
 
-			HtmlElementCollection col = Web.Document.Forms;
-
 			return comment;
 		}
 
