@@ -38,10 +38,8 @@ namespace SpeedAccount
 
             if (curUrl == "http://min-fx.jp/service/flow/")
             {
-                {
-                    this.ClickImageLink("images/btn_account.gif");
-                    return;
-                }
+                this.ClickImageLink("images/btn_account.gif");
+                return;
             }
             if (curUrl == "http://portal.example/fx/emcom.html")
             {
@@ -493,36 +491,34 @@ namespace SpeedAccount
             }
 
             string[] versions = newVersion.Split('.');
+            Version currentVer = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+            if (currentVer.Major > int.Parse(versions[0]))
             {
-                Version currentVer = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-                if (currentVer.Major > int.Parse(versions[0]))
-                {
-                    return false;
-                }
-                else if (currentVer.Major < int.Parse(versions[0]))
-                {
-                    return true;
-                }
-                else if (currentVer.Minor > int.Parse(versions[1]))
-                {
-                    return false;
-                }
-                else if (currentVer.Minor < int.Parse(versions[1]))
-                {
-                    return true;
-                }
-                else if (currentVer.Build > int.Parse(versions[2]))
-                {
-                    return false;
-                }
-                else if (currentVer.Build < int.Parse(versions[2]))
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
+                return false;
+            }
+            else if (currentVer.Major < int.Parse(versions[0]))
+            {
+                return true;
+            }
+            else if (currentVer.Minor > int.Parse(versions[1]))
+            {
+                return false;
+            }
+            else if (currentVer.Minor < int.Parse(versions[1]))
+            {
+                return true;
+            }
+            else if (currentVer.Build > int.Parse(versions[2]))
+            {
+                return false;
+            }
+            else if (currentVer.Build < int.Parse(versions[2]))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
             }
         }
     }
