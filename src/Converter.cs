@@ -42,8 +42,6 @@ namespace SpeedAccount
             value = value.Replace("ュ", "ユ");
             value = value.Replace("ョ", "ヨ");
             value = value.Replace("ッ", "ツ");
-            value = value.Replace("ャ", "ヤ");
-            value = value.Replace("ャ", "ヤ");
             return value;
         }
     }
