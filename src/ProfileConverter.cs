@@ -60,7 +60,7 @@ namespace SpeedAccount
             {
                 string PropName = rows[i]["PropertyName"].ToString();
                 int ProfId = Convert.ToInt32(prof[PropName].ToString());
-                if (ProfId == Convert.ToInt32(rows[i]["oldId"].ToString()))
+                if (ProfId == Convert.ToInt32(rows[i]["OldId"].ToString()))
                 {
                     prof[PropName] = rows[i]["NewId"];
                 }
